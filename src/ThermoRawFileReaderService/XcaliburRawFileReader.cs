@@ -1,0 +1,86 @@
+using System;
+using System.IO;
+using WcfRawDataReaderService;
+using XRAWFILE2Lib;
+namespace ThermoRawFileReaderService
+{
+	/// <summary>
+	/// Fallback adapter over the Xcalibur XRawfile COM library, used when MSFileReader fails to
+	/// open the file.
+	/// </summary>
+	internal class XcaliburRawFileReader : IRawFileReader
+	{
+		private readonly XRawfileClass rawFile = new XRawfileClass();
+		public XcaliburRawFileReader(FileSystemInfo file)
+		{
+			rawFile = new XRawfileClass();
+			// A COMException here means the library is not usable and makes the file lookup report
+			// missing libraries.
+			rawFile.Open(file.FullName);
+		}
+		public int GetNumberOfControllers()
+		{
+			int controllerCount = 0;
+			rawFile.GetNumberOfControllers(ref controllerCount);
+			return controllerCount;
+		}
+		public void SetCurrentController(int msDetector, int controllerNumber)
+		{
+			rawFile.SetCurrentController(msDetector, controllerNumber);
+		}
+		public int GetLastSpectrumNumber()
+		{
+			int lastScanCount = 0;
+			rawFile.GetLastSpectrumNumber(ref lastScanCount);
+			return lastScanCount;
+		}
+		public int GetFirstSpectrumNumber()
+		{
+			// Starts at -1 so that a call which leaves the value untouched reads as "no spectra"
+			// to the caller.
+			int firstScanCount = -1;
+			rawFile.GetFirstSpectrumNumber(ref firstScanCount);
+			return firstScanCount;
+		}
+		public double[,] GetMassListFromScanNum(int scanNumber)
+		{
+			double centroided = 0;
+			object massList = null;
+			object peakFlags = null;
+			int valueCount = 0;
+			// Zero arguments mean no filter, no cutoff and no centroiding; the result is a 2 x N
+			// array with masses in row 0 and intensities in row 1.
+			rawFile.GetMassListFromScanNum(ref scanNumber, null, 0, 0, 0, 0, ref centroided, ref massList, ref peakFlags, ref valueCount);
+			return (double[,])massList;
+		}
+		public TimeSpan RtFromScanNum(int currentSpectrum)
+		{
+			double rt = 0;
+			rawFile.RTFromScanNum(currentSpectrum, ref rt);
+			// The library returns retention time in minutes.
+			return TimeSpan.FromMinutes(rt);
+		}
+		public string GetFilterForScanNum(int currentSpectrum)
+		{
+			string mFilter = null;
+			rawFile.GetFilterForScanNum(currentSpectrum, ref mFilter);
+			return mFilter;
+		}
+		public void Close()
+		{
+			if (rawFile != null)
+				rawFile.Close();
+		}
+		public ConversionDetailsMessage NoControllersMessage
+		{
+			// When this library finds no controllers, the user is pointed to installing
+			// MSFileReader instead of being told the file is bad.
+			get
+			{
+				var uri = new Uri(
+					"http://www.msvendor.example/support/forward.asp?p=ThermoMSFileReaderInstall");
+				return new ConversionDetailsMessage(Properties.Resources.NoReaderLibrariesFound, Tuple.Create(uri, Properties.Resources.InstallReaderLibraries));
+			}
+		}
+	}
+}
