@@ -168,6 +168,7 @@ namespace Pritelio.CustomerService.Reporting
             }
 
             messageBox.ShowDialog( parentWindow );
+            messageBox.Dispose();
         }
 
         private void TranslateIcon( MessageBoxIcon icon )
