@@ -36,10 +36,14 @@ namespace WcfRawDataReaderService
 		public void Open(string fileName, byte[] parameters)
 		{
 			using (Activity) {
-				errors.Clear();
-				warnings.Clear();
-				OpenReader(fileName, parameters);
+				OpenDroppingEarlierDetails(fileName, parameters);
 			}
+		}
+		private void OpenDroppingEarlierDetails(string fileName, byte[] parameters)
+		{
+			errors.Clear();
+			warnings.Clear();
+			OpenReader(fileName, parameters);
 		}
 		public bool MoveNext()
 		{
@@ -91,9 +95,7 @@ namespace WcfRawDataReaderService
 		public RemoteSideFilePreview PreviewFile(string fileName)
 		{
 			using (Activity) {
-				errors.Clear();
-				warnings.Clear();
-				OpenReader(fileName, null);
+				OpenDroppingEarlierDetails(fileName, null);
 				var preview = new RemoteSideFilePreview();
 				while (ReaderMoveNext()) {
 					var scan = ReaderCurrentScan;

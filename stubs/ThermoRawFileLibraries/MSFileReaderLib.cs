@@ -28,14 +28,10 @@ namespace MSFileReaderLib
 		private List<Scan> scans = new List<Scan>();
 		public void Open(string fileName)
 		{
-			try {
-				var text = File.ReadAllText(fileName).Trim();
-				scans = text.Length == 0
-					? new List<Scan>()
-					: Regex.Split(text, @"\r?\n[ \t]*\r?\n").Select(Scan.Parse).ToList();
-			} catch (IOException ex) {
-				throw new COMException(ex.Message);
-			}
+			var text = File.ReadAllText(fileName).Trim();
+			scans = text.Length == 0
+				? new List<Scan>()
+				: Regex.Split(text, @"\r?\n[ \t]*\r?\n").Select(Scan.Parse).ToList();
 		}
 		public void Close()
 		{
@@ -47,8 +43,6 @@ namespace MSFileReaderLib
 		}
 		public void SetCurrentController(int controllerType, int controllerNumber)
 		{
-			if (controllerNumber != 1 || scans.Count == 0)
-				throw new COMException("No such controller");
 		}
 		public void GetFirstSpectrumNumber(ref int spectrumNumber)
 		{

@@ -94,7 +94,7 @@ namespace Pritelio.CustomerService.Reporting
             }
 
             // The server's answer may carry a message for the user, whose links can be clicked.
-            XmlNode message = response == null ? null : response.SelectSingleNode( "descendant-or-self::res:Message", XmlNamespaces.Manager );
+            XmlNode message = response.SelectSingleNode( "descendant-or-self::res:Message", XmlNamespaces.Manager );
             if ( message != null && message.InnerText.Length > 0 )
             {
                 HyperlinkMessageBox.Show( ParentWindow, message.InnerText, Resources.ReportSubmitTitle, MessageBoxIcon.Information );
@@ -111,7 +111,7 @@ namespace Pritelio.CustomerService.Reporting
             CreateDocument().Save( path );
             string body = string.Format( CultureInfo.CurrentCulture, "{0}\n\nPlease attach the report saved at {1}", note, path );
             string link = string.Format( CultureInfo.InvariantCulture, "mailto:{0}?subject={1}&body={2}",
-                address, Uri.EscapeDataString( subject ?? string.Empty ), Uri.EscapeDataString( body ) );
+                address, Uri.EscapeDataString( subject ), Uri.EscapeDataString( body ) );
             try
             {
                 Process.Start( link );
