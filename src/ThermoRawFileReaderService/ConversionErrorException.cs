@@ -17,6 +17,12 @@ namespace ThermoRawFileReaderService
 		}
 		protected ConversionErrorException(SerializationInfo info, StreamingContext context) : base(info, context)
 		{
+			ErrorDetails = (ConversionDetailsMessage)info.GetValue("ErrorDetails", typeof(ConversionDetailsMessage));
+		}
+		public override void GetObjectData(SerializationInfo info, StreamingContext context)
+		{
+			base.GetObjectData(info, context);
+			info.AddValue("ErrorDetails", ErrorDetails);
 		}
 	}
 }

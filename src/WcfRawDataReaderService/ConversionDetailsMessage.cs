@@ -7,6 +7,7 @@ namespace WcfRawDataReaderService
 	/// Text sent to the host for a warning or error; HelpLink pairs a URL with its link caption and
 	/// may be null.
 	/// </summary>
+	[Serializable]
 	public class ConversionDetailsMessage
 	{
 		public ConversionDetailsMessage(string message) : this(message, null)

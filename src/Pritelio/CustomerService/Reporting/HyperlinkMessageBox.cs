@@ -223,6 +223,8 @@ namespace Pritelio.CustomerService.Reporting
                     ToolStripMenuItem copyAsText = new ToolStripMenuItem( "Copy address" );
                     copyAsText.Click += (s, args) => Clipboard.SetText(url.Address);
                     contextMenu.Items.Add( copyAsText );
+                    // The menu is released once it has closed and any chosen item has run.
+                    contextMenu.Closed += (s, args) => BeginInvoke( new MethodInvoker( contextMenu.Dispose ) );
                     contextMenu.Show( Control.MousePosition );
                 }
             }

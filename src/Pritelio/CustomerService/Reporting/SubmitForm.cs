@@ -42,6 +42,10 @@ namespace Pritelio.CustomerService.Reporting
         public SubmitForm()
         {
             InitializeComponent();
+            // These heights are taken from the designer layout before any resizing; the non-report
+            // layout later shrinks the form by this difference.
+            contactableOptionsHeight = webIcon.Top - contactable.Top;
+            defaultHeight = Height;
             // The submission type is set before the display texts are built, since those texts
             // depend on it.
             address = Resources.EmailAddress;
@@ -57,10 +61,6 @@ namespace Pritelio.CustomerService.Reporting
                 emailLabel.Visible = false;
             }
 
-            // These heights are taken from the designer layout before any resizing; the non-report
-            // layout later shrinks the form by this difference.
-            contactableOptionsHeight = webIcon.Top - contactable.Top;
-            defaultHeight = Height;
             contactable.Checked = Settings.Default.Contactable;
             
             emailAddress.Text = Settings.Default.EmailAddress;
@@ -357,10 +357,15 @@ namespace Pritelio.CustomerService.Reporting
                 return false;
             }
 
-            // The address is attached to the report only while contacting is allowed.
-            if (contactable.Checked)
+            // The address is attached to the report only while contacting is allowed and an
+            // address, not the placeholder, is given.
+            if (contactable.Checked && !NoEmailAddress())
             {
                 report.SetEmailAddress(emailAddress.Text);
+            }
+            else
+            {
+                report.SetEmailAddress(null);
             }
             return true;
         }
@@ -449,15 +454,15 @@ namespace Pritelio.CustomerService.Reporting
                     contactable.Visible = true;
                     addressLabel.Visible = true;
                     emailAddress.Visible = true;
+                    Height = defaultHeight;
                     break;
                 default:
                     document = Resources.RequestWord;
                     contactable.Visible = false;
                     addressLabel.Visible = false;
                     emailAddress.Visible = false;
-                    // Only the non-report layout shrinks the form. In the constructor this runs
-                    // before defaultHeight is set, so setting SubmissionType afterwards is the way
-                    // to apply the shrink.
+                    // The non-report layout shrinks the form by the hidden contact options; the
+                    // report layout above gives their height back.
                     Height = defaultHeight - contactableOptionsHeight;
                     break;
             }
