@@ -51,8 +51,7 @@ namespace ThermoRawFileReaderService
 			// wins; any other exception propagates.
 			foreach (var reader in new List<Func<FileSystemInfo, IRawFileReader>> {f => new ThermoMsRawFileReader(f), f => new XcaliburRawFileReader(f)}) {
 				try {
-					IRawFileReader rawFile = reader(file);
-					return rawFile;
+					return reader(file);
 				} catch (COMException) {
 				}
 			}
@@ -82,13 +81,13 @@ namespace ThermoRawFileReaderService
 				}
 				// Zoom scans are served only when the file has no full MS scans; otherwise they
 				// are skipped along with other types.
-				validMsScanType = AreThereNoneZoomMsScans() ? ThermoScanType.MS : ThermoScanType.MSZoom;
+				validMsScanType = AreThereNonZoomMsScans() ? ThermoScanType.MS : ThermoScanType.MSZoom;
 			} catch (Exception) {
 				Close();
 				throw;
 			}
 		}
-		private bool AreThereNoneZoomMsScans()
+		private bool AreThereNonZoomMsScans()
 		{
 			// This walks every filter line up to the first full MS scan, so a file with none reads
 			// all filters at open time.
@@ -158,8 +157,7 @@ namespace ThermoRawFileReaderService
 					Skipped = true
 				};
 			}
-			int scanNumber = rawFileSpectrumNumber;
-			double[,] peakList = rawFile.GetMassListFromScanNum(scanNumber);
+			double[,] peakList = rawFile.GetMassListFromScanNum(rawFileSpectrumNumber);
 			var retentionTime = rawFile.RtFromScanNum(rawFileSpectrumNumber);
 			var scan = CreateTrace(peakList, retentionTime, rawFileSpectrumNumber, filter);
 			return new LoadedScan {
@@ -282,14 +280,14 @@ namespace ThermoRawFileReaderService
 		}
 		private static ScanDataType FindScanDataType(IEnumerable<string> elements)
 		{
-			var polarity = ScanDataType.Unknown;
+			var scanDataType = ScanDataType.Unknown;
 			// Centroid takes precedence over profile when both tokens are present.
 			if (elements.Contains("c", StringComparer.Ordinal)) {
-				polarity = ScanDataType.Centroided;
+				scanDataType = ScanDataType.Centroided;
 			} else if (elements.Contains("p", StringComparer.Ordinal)) {
-				polarity = ScanDataType.Profiled;
+				scanDataType = ScanDataType.Profiled;
 			}
-			return polarity;
+			return scanDataType;
 		}
 		private static ThermoScanType SpecificMsScanType(string element)
 		{
