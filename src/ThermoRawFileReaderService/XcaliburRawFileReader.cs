@@ -10,7 +10,7 @@ namespace ThermoRawFileReaderService
 	/// </summary>
 	internal class XcaliburRawFileReader : IRawFileReader
 	{
-		private readonly XRawfileClass rawFile = new XRawfileClass();
+		private readonly XRawfileClass rawFile;
 		public XcaliburRawFileReader(FileSystemInfo file)
 		{
 			rawFile = new XRawfileClass();
@@ -30,17 +30,17 @@ namespace ThermoRawFileReaderService
 		}
 		public int GetLastSpectrumNumber()
 		{
-			int lastScanCount = 0;
-			rawFile.GetLastSpectrumNumber(ref lastScanCount);
-			return lastScanCount;
+			int lastSpectrumNumber = 0;
+			rawFile.GetLastSpectrumNumber(ref lastSpectrumNumber);
+			return lastSpectrumNumber;
 		}
 		public int GetFirstSpectrumNumber()
 		{
 			// Starts at -1 so that a call which leaves the value untouched reads as "no spectra"
 			// to the caller.
-			int firstScanCount = -1;
-			rawFile.GetFirstSpectrumNumber(ref firstScanCount);
-			return firstScanCount;
+			int firstSpectrumNumber = -1;
+			rawFile.GetFirstSpectrumNumber(ref firstSpectrumNumber);
+			return firstSpectrumNumber;
 		}
 		public double[,] GetMassListFromScanNum(int scanNumber)
 		{
@@ -62,9 +62,9 @@ namespace ThermoRawFileReaderService
 		}
 		public string GetFilterForScanNum(int currentSpectrum)
 		{
-			string mFilter = null;
-			rawFile.GetFilterForScanNum(currentSpectrum, ref mFilter);
-			return mFilter;
+			string filter = null;
+			rawFile.GetFilterForScanNum(currentSpectrum, ref filter);
+			return filter;
 		}
 		public void Close()
 		{
